@@ -103,7 +103,7 @@ public class Keeper : MonoBehaviour
   void StopKeeperAtPenalty()
   {
     if (automoving) return;
-    int seco;
+    PenaltyProcess seco;
 	seco = gameController.playerScripts[gameController.penaltyTID, gameController.penaltyPID].penaltyProcess;
 	if (seco == PenaltyProcess.WAITING_AFTER_SHOOT) return;
 	direction = GetAngle(transform.position, new Vector2(0, 5.76f));
@@ -135,11 +135,11 @@ public class Keeper : MonoBehaviour
     if (frameInc == 1) frame++;
     if (frameInc == 3) frame = frame + 2;
    
-	SkinPreset skin;
+	Nation.SkinPreset skin;
     if (gameController.homeSide == 1 && kID == 0 || gameController.homeSide == 2 && kID == 1) skin = Vars.keeperSkin[0];
 	else skin = Vars.keeperSkin[1];
 
-	if (skin == SkinPreset.Original)
+	if (skin == Nation.SkinPreset.WHITE)
     {
 	  if (script == 0) spriteRenderer.sprite = spriteManager.keeperNormalSprites0[frame];
 	  else

@@ -1,0 +1,1 @@
+public enum MenuID { MenuMain, MenuOptions, MenuSelectTeams, MenuWorldCupSelect, MenuSelectWCTeam, MenuLeagueSelect, MenuSelectLeagueTeam, MenuGroups, MenuLeagues, MenuPlayoffs, MenuTactics, MenuFixtures, MenuLoading };

@@ -1,0 +1,1 @@
+public enum Position { G, SW, D, DM, M, AM, F };

@@ -1,0 +1,1 @@
+public enum IngameMenuID { MenuNull, MenuFinalResult, MenuQuit };
