@@ -28,7 +28,7 @@ namespace Example
 			Engine.Reset();
 			Engine.scenes["Lobby"] = BuildLobby;
 			Engine.scenes["Game"] = BuildGame;
-			Engine.prefabs["Prefabs/Player_"] = () => Prefab<Player>("Player_");
+			Engine.prefabs["Prefabs/Player_"] = () => PlayerPrefab();
 			Engine.prefabs["Prefabs/Keeper_"] = () => Prefab<Keeper>("Keeper_");
 			Engine.prefabs["Prefabs/Ball_"] = () => Prefab<Ball>("Ball_");
 			Engine.prefabs["Prefabs/LineRef_"] = () => Prefab<LineRef>("LineRef_");
@@ -82,6 +82,14 @@ namespace Example
 			GameObject go = new GameObject(name);
 			go.AddComponent<T>();
 			return go;
+		}
+
+		// the arrow over the controlled player shows only when the game turns it on
+		static GameObject PlayerPrefab()
+		{
+			GameObject player = Prefab<Player>("Player_");
+			player.transform.FindChild("Sprites").FindChild("arrow").GetComponent<SpriteRenderer>().enabled = false;
+			return player;
 		}
 
 		// one typed command; false when the session ends
