@@ -160,7 +160,7 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 	}
 
-	public enum SleepTimeout { NeverSleep = -1, SystemSetting = -2 }
+	public enum SleepTimeout { NeverSleep = -1 }
 
 	public static class Screen
 	{
@@ -169,7 +169,7 @@ namespace UnityEngine
 		public static SleepTimeout sleepTimeout;
 	}
 
-	public enum KeyCode { None, Escape, G, Space, Return }
+	public enum KeyCode { None, Escape, G }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 

@@ -14,10 +14,6 @@ public class UnlockMover : MonoBehaviour {
 	void Awake () {
 		orgZAxis = transform.localPosition.z;
 		transform.localPosition = new Vector3(hidePos, 0, orgZAxis);
-
-	}
-	
-	void Start(){
 		stars = Resources.LoadAll<Sprite>("stars");
 	}
 
