@@ -144,7 +144,8 @@ namespace UnityEngine
 		// a fresh start for a new run: no objects, time 0
 		public static void Reset()
 		{
-			objects.Clear();
+			foreach (GameObject go in objects.ToArray())
+				Object.Destroy(go);
 			pendingScene = null;
 			quitRequested = false;
 			Time.time = 0;

@@ -11,7 +11,12 @@ namespace UnityEngine
 		public virtual string name { get; set; }
 		internal bool destroyed;
 
-		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
+		// false for a destroyed object, and for a component of one
+		public static implicit operator bool(Object o)
+		{
+			Component c = o as Component;
+			return !ReferenceEquals(o, null) && !o.destroyed && (c == null || !c.gameObject.destroyed);
+		}
 
 		public static Object Instantiate(Object original)
 		{
