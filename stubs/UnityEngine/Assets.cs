@@ -96,7 +96,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1;
 		public bool isPlaying;
 		public List<string> played = new List<string>();
 
