@@ -65,8 +65,8 @@ namespace Example
 			new GameObject("IngameMenuHandler").AddComponent<IngameMenuHandler>();
 			new GameObject("AdsGameObject").AddComponent<AdsGameObject>();
 			new GameObject("UnlockMover").AddComponent<UnlockMover>();
-			new GameObject("LogoMoverH").AddComponent<LogoMover>().isLeft = true;
-			new GameObject("LogoMoverA").AddComponent<LogoMover>().isLeft = false;
+			new GameObject("LogoH").AddComponent<LogoMover>().isLeft = true;
+			new GameObject("LogoA").AddComponent<LogoMover>().isLeft = false;
 			new GameObject("Advices").AddComponent<Advices>();
 		}
 

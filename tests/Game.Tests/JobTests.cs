@@ -189,6 +189,15 @@ public class JobTests
 		Assert.Equal(Vars.score[0] + "-" + Vars.score[1], Text("MenuFinalResult Text"));
 		Assert.True(OnScreen("MenuFinalResultButton Rematch"));
 
+		// a rematch starts again at 0, and can be paused
+		Menu("MenuFinalResultButton Rematch");
+		Assert.Equal(1, gc.period);
+		Assert.Equal("0", Text("TimeText"));
+		Menu("PauseButton");
+		Assert.True(Vars.isGamePaused);
+		Menu("PauseButton");
+		gc.ContinueClick();
+		PlayPeriod(gc);
 		Menu("MenuFinalResultButton Continue");
 		Assert.Equal("Lobby", Engine.loadedScene);
 		Assert.True(OnScreen("MenuMain"));
@@ -232,6 +241,15 @@ public class JobTests
 		bool sliding = false;
 		for (int p = 0; p < 10; p++) sliding |= gc.playerScripts[0, p].slideTackle;
 		Assert.True(sliding);
+		Frames(60);
+
+		// the stick let go as Fire1 is: he shoots the way he runs
+		gc.ballTransform.position = player.position;
+		Do("axis Horizontal 1", "frames 10", "button Fire1 on", "frames 4", "axis Horizontal 0", "button Fire1 off", "frames 2");
+		Assert.Equal(0.069f, gc.ballScript.speed, 3);
+		Assert.Equal(gc.playerScripts[0, Vars.ownPID].direction, gc.ballScript.angle);
+		Assert.InRange(gc.ballScript.angle, 300, 360);
+		gc.ballScript.speed = gc.ballScript.zSpeed = gc.ballScript.height = 0;
 		Frames(60);
 
 		// in front of the opponents' goal: Fire1 held, then let go, shoots into the net
@@ -304,10 +322,15 @@ public class JobTests
 		Assert.False(Vars.lockPadPos);
 		Assert.Equal(0, PlayerPrefs.GetInt("lockPadPos", 1));
 
-		Menu("PauseButton");
+		// a minute in the pause menu, sounds back on: the crowd again, the horn not at once
+		Frames(3600);
+		Do("click MenuQuitButton Sounds");
+		Assert.True(crowd.isPlaying);
+		Do("key Escape", "frames 60");
+		Assert.False(Engine.quitRequested);
 		Assert.False(Vars.isGamePaused);
 		Assert.False(OnScreen("MenuQuit"));
-		Frames(60);
+		Assert.DoesNotContain("horn", Played());
 		Assert.NotEqual(ball, gc.ballTransform.position);
 
 		Do("click PauseButton", "frames 60", "click MenuQuitButton Quit", "frames 1");
@@ -634,7 +657,7 @@ public class JobTests
 	{
 		GameController gc = StartQuickMatch();
 		Kickoff(gc);
-		gc.soundManager.nextHornTime = Time.time;
+		gc.soundManager.nextHornTime = 0;
 		gc.ballTransform.position = new Vector3(0, 7.3f, 0);
 		Frames(3);
 		Assert.Equal(1, Vars.score[0] + Vars.score[1]);

@@ -255,6 +255,11 @@ public class RuleTests
 		Assert.Equal(Vector3.zero, Find("Penalties").transform.localPosition);
 		Assert.Equal(new int[2, 5], gc.penaltyResult);
 
+		// our taker aims with the stick: pushed right, he shoots to the right of the goal, not the left
+		Assert.Equal(Vars.ownTID, gc.penaltyTID);
+		Kickoff(gc);
+		Do("axis Horizontal 1", "button Fire1 on", "frames 2", "button Fire1 off", "axis Horizontal 0");
+		Assert.Equal(315f, gc.ballScript.angle);
 		int first = gc.penaltyTID;
 		for (int round = 0; round < 3; round++)
 		{

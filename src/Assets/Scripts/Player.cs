@@ -324,6 +324,11 @@ public class Player : MonoBehaviour
             if (isPlayer)
             {
                 float angle = GetAngle(joystick.GetJoystickCenter(), joystick.joyTouch);
+                if (angle < 90)
+                {
+                    angle += 360;
+                }
+
                 if (angle < 225)
                 {
                     angle = 225;
@@ -2092,7 +2097,7 @@ public class Player : MonoBehaviour
         if (distBallTransform < GetKickingArea())
         {
 
-            if (speed == 0)
+            if (speed == 0 || Vector2.Distance(joystick.GetJoystickCenter(), joystick.joyTouch) == 0)
             {
                 gameController.ballScript.DoLeftKick(joystick.power, direction, false);
             }

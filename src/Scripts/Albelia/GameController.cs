@@ -383,8 +383,8 @@ public class GameController : MonoBehaviour
 		if(Vars.isGamePaused)
 			return;
 		
-		//Quits game by backbutton on android
-		if (Input.GetKeyDown(KeyCode.Escape))
+		//Quits game by backbutton on android, unless the pause button took it to resume
+		if (Input.GetKeyDown(KeyCode.Escape) && !ingameMenuHandler.isAnimating)
 			Application.Quit();
 		
 		//For testing purposes. Stops ball when key 'G' is pressed.
@@ -686,6 +686,7 @@ public class GameController : MonoBehaviour
 		timeMins = 0;
 		timeCounter = 0f;
 		period = 1;
+		finalMenuVisible = false;
 		
 		homeSide = Random.Range(1,3);
 		kickoff = Random.Range(0,2);

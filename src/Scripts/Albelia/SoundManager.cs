@@ -7,7 +7,7 @@ using UnityEngine;
 public class SoundManager : MonoBehaviour
 {
 	/// <summary>
-	/// Time when the crowd horn sounds next
+	/// Seconds until the crowd horn sounds next
 	/// </summary>
 	public float nextHornTime;
 	
@@ -39,7 +39,7 @@ public class SoundManager : MonoBehaviour
 	{
 		//match starts: crowd
 		PlaySound(SoundID.CROWD);
-		nextHornTime = Time.time + Random.Range(30, 60);
+		nextHornTime = Random.Range(30, 60);
 	}
 	
 	void Update()
@@ -47,10 +47,11 @@ public class SoundManager : MonoBehaviour
 		if(Vars.isGamePaused || !Vars.soundsEnabled)
 			return;
 		
-		if(Time.time > nextHornTime)
+		nextHornTime -= Time.deltaTime;
+		if(nextHornTime < 0)
 		{
 			PlaySound(SoundID.HORN);
-			nextHornTime = Time.time + Random.Range(30, 60);
+			nextHornTime = Random.Range(30, 60);
 		}
 	}
 	

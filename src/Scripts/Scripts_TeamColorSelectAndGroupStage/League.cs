@@ -106,7 +106,7 @@ public class League
 					if ((gf[i]-ga[i])==(gf[j]-ga[j]))  {
 						//if all goals equal compare by alfa
 						if(gf[i]==gf[j]) {							
-							if (natNames[i].CompareTo(natNames[j])==-1) {
+							if (natNames[i].CompareTo(natNames[j])<0) {
 								temp[i]++;
 								}
 							else {

@@ -135,7 +135,7 @@ public class Group
 						}
 					if ((gf[i]-ga[i])==(gf[j]-ga[j]))  {
 						if(gf[i]==gf[j]) {
-							if (natNames[i].CompareTo(natNames[j])==-1) {
+							if (natNames[i].CompareTo(natNames[j])<0) {
 								temp[i]++;
 								}
 							else {
