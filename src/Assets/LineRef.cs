@@ -213,9 +213,9 @@ public class LineRef : MonoBehaviour {
 		}
 
 		
-		float XMov = Mathf.Cos(0.017453292f*direction)*speed;
+		float XMov = Mathf.Cos(Mathf.Deg2Rad*direction)*speed;
 		float newX = transform.position.x + XMov;
-		float YMov = Mathf.Sin(0.017453292f*direction)*speed;
+		float YMov = Mathf.Sin(Mathf.Deg2Rad*direction)*speed;
 		float newY = transform.position.y - YMov;
 		
 		transform.position = new Vector2(newX, newY);

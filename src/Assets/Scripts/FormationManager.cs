@@ -2167,9 +2167,9 @@ public class FormationManager : MonoBehaviour {
 		if(!isKickoffTeam && Vector2.Distance(new Vector2(x, y), Vector2.zero) < 1.3f) {
 			float a = GetAngle(new Vector2(x, y), Vector2.zero);
 			
-			float xC = Mathf.Cos(0.017453292f*a)*1.3f;
+			float xC = Mathf.Cos(Mathf.Deg2Rad*a)*1.3f;
 			x = 0-xC;
-			xC = Mathf.Sin(0.017453292f*a)*1.3f;
+			xC = Mathf.Sin(Mathf.Deg2Rad*a)*1.3f;
 			y =  0+xC;
 		}
 		
@@ -2324,7 +2324,7 @@ public class FormationManager : MonoBehaviour {
 	private float GetAngle(Vector2 from, Vector2 to) {
 		Vector2 v =  to - from;
 		
-		float angle = Mathf.Atan2(v.x, v.y)*57.29578f;
+		float angle = Mathf.Atan2(v.x, v.y)*Mathf.Rad2Deg;
 		angle -= 90.0f;
 		if(angle<0.0f) angle+=360.0f;
 		

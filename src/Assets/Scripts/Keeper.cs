@@ -522,9 +522,9 @@ public class Keeper : MonoBehaviour
     if (kID == 0) goalY = 7.20f; else goalY = -7.20f;
     distance = Vector2.Distance(new Vector2(0, goalY), gameController.ballTransform.position);
     angle = GetAngle(new Vector2(0, goalY), gameController.ballTransform.position);
-    offset = Mathf.Cos(0.017453292f * angle) * distance / 5;
+    offset = Mathf.Cos(Mathf.Deg2Rad * angle) * distance / 5;
     target[0] = 0 + offset;
-    offset = Mathf.Sin(0.017453292f * angle) * distance / 5;
+    offset = Mathf.Sin(Mathf.Deg2Rad * angle) * distance / 5;
     target[1] = goalY - offset;
     if (gameController.cornerTID > -1) target[0] = 0;
     if (gameController.keeperCornerWaitDelay > 0) target[0] = 0;
@@ -615,9 +615,9 @@ public class Keeper : MonoBehaviour
 	  float newX;
 	  float newY;
       angle = GetAngle(gameController.ballTransform.position, Vector2.zero);
-      newX = Mathf.Cos(0.017453292f * angle) * 0.055f;
+      newX = Mathf.Cos(Mathf.Deg2Rad * angle) * 0.055f;
       newX = gameController.ballTransform.position.x + newX;
-      newY = Mathf.Sin(0.017453292f * angle) * 0.055f;
+      newY = Mathf.Sin(Mathf.Deg2Rad * angle) * 0.055f;
       newY = gameController.ballTransform.position.y - newY;
       gameController.ballTransform.position = new Vector2(newX, newY);
     }
@@ -674,11 +674,11 @@ public class Keeper : MonoBehaviour
 
   void Move () 
   {
-    float a = Mathf.Cos(0.017453292f * direction) * speed;
+    float a = Mathf.Cos(Mathf.Deg2Rad * direction) * speed;
 	float b;
 	float c;
     b = transform.position.x + a;
-    a = Mathf.Sin(0.017453292f * direction) * speed;
+    a = Mathf.Sin(Mathf.Deg2Rad * direction) * speed;
     c = transform.position.y - a;
     transform.position = new Vector2(b, c);
   }
@@ -689,7 +689,7 @@ public class Keeper : MonoBehaviour
   float GetAngle(Vector2 from, Vector2 to) 
   {
     Vector2 v = to - from;
-    float f = Mathf.Atan2(v.x, v.y) * 57.29578f - 90;
+    float f = Mathf.Atan2(v.x, v.y) * Mathf.Rad2Deg - 90;
     if (f < 0) f += 360;
     return f;
   }

@@ -470,10 +470,10 @@ public class Player : MonoBehaviour
         }
 
 
-        float targetPointX = Mathf.Cos(0.017453292f * dir1) * 1f;
+        float targetPointX = Mathf.Cos(Mathf.Deg2Rad * dir1) * 1f;
         targetPointX = transform.position.x + targetPointX;
 
-        float targetPointY = Mathf.Sin(0.017453292f * dir1) * 1f;
+        float targetPointY = Mathf.Sin(Mathf.Deg2Rad * dir1) * 1f;
         targetPointY = transform.position.y - targetPointY;
 
         wantedCoords = new Vector2(targetPointX, targetPointY);
@@ -1555,10 +1555,10 @@ public class Player : MonoBehaviour
 
     private void Move()
     {
-        float deltaX = Mathf.Cos(0.017453292f * direction) * speed;
+        float deltaX = Mathf.Cos(Mathf.Deg2Rad * direction) * speed;
         float xx = transform.position.x + deltaX;
 
-        float deltaY = Mathf.Sin(0.017453292f * direction) * speed;
+        float deltaY = Mathf.Sin(Mathf.Deg2Rad * direction) * speed;
         float yy = transform.position.y - deltaY;
 
         transform.position = new Vector2(xx, yy);       
@@ -1879,10 +1879,10 @@ public class Player : MonoBehaviour
                 
                 restrictedArea = gameController.cornerCoords;
 
-                deltaX = Mathf.Cos(0.017453292f * angle) * 1.25f;
+                deltaX = Mathf.Cos(Mathf.Deg2Rad * angle) * 1.25f;
                 restrictedArea.x = restrictedArea.x + deltaX;
 
-                deltaY = Mathf.Sin(0.017453292f * angle) * 1.25f;
+                deltaY = Mathf.Sin(Mathf.Deg2Rad * angle) * 1.25f;
                 restrictedArea.y = restrictedArea.y - deltaY;
 
                 transform.position = restrictedArea;
@@ -1902,10 +1902,10 @@ public class Player : MonoBehaviour
                 
                 restrictedArea = gameController.freekickCoords;
 
-                deltaX = Mathf.Cos(0.017453292f * angle) * 1.25f;
+                deltaX = Mathf.Cos(Mathf.Deg2Rad * angle) * 1.25f;
                 restrictedArea.x = restrictedArea.x + deltaX;
 
-                deltaY = Mathf.Sin(0.017453292f * angle) * 1.25f;
+                deltaY = Mathf.Sin(Mathf.Deg2Rad * angle) * 1.25f;
                 restrictedArea.y = restrictedArea.y - deltaY;
 
                 transform.position = restrictedArea;             
@@ -2314,7 +2314,7 @@ public class Player : MonoBehaviour
     private float GetAngle(Vector2 from, Vector2 to)
     {
         Vector2 vector = to - from;
-        float angle = Mathf.Atan2(vector.x, vector.y) * 57.29578f - 90f;
+        float angle = Mathf.Atan2(vector.x, vector.y) * Mathf.Rad2Deg - 90f;
 
         if (angle < 0)
         {

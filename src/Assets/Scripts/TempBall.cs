@@ -72,8 +72,8 @@ public class TempBall
 		{
 			Vector2 from = coords;
 			
-			coords.x += Mathf.Cos(0.017453292f * angle) * (speed / cycles);
-			coords.y -= Mathf.Sin(0.017453292f * angle) * (speed / cycles);
+			coords.x += Mathf.Cos(Mathf.Deg2Rad * angle) * (speed / cycles);
+			coords.y -= Mathf.Sin(Mathf.Deg2Rad * angle) * (speed / cycles);
 			
 			if(checkLine && (from.y - lineY) * (coords.y - lineY) <= 0)
 			{
@@ -147,7 +147,7 @@ public class TempBall
 		
 		if(zSpeed != 0)
 		{
-			height += Mathf.Sin(0.017453292f * zSpeed) * zSpeedDecrease;
+			height += Mathf.Sin(Mathf.Deg2Rad * zSpeed) * zSpeedDecrease;
 			
 			if(height < 0)
 				height = 0f;

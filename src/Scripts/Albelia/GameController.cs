@@ -777,7 +777,7 @@ public class GameController : MonoBehaviour
 		//PLAY GAME!
 		if(automoving == 1)
 		{
-			soundManager.PlaySound(10);
+			soundManager.PlaySound(SoundID.WHISTLE);
 			automoving = 0;
 			timerEnabled = true;
 		}
@@ -785,7 +785,7 @@ public class GameController : MonoBehaviour
 		if(automoving == 3)
 		{
 			automoving = 0;
-			soundManager.PlaySound(10);
+			soundManager.PlaySound(SoundID.WHISTLE);
 			playerScripts[penaltyTID, penaltyPID].penaltyProcessTime = Time.time + Random.Range(3.0f, 5.0f);
 			playerScripts[penaltyTID, penaltyPID].penaltyProcess = PenaltyProcess.WAITING_TO_SHOOT;
 			
@@ -1019,8 +1019,8 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	private void EndPeriod()
 	{
-		soundManager.PlaySound(3);
-		soundManager.PlaySound(1);
+		soundManager.PlaySound(SoundID.WHISTLE_PERIOD);
+		soundManager.PlaySound(SoundID.WHISTLE_END);
 		timerEnabled = false;
 		automoving = 2;
 		
@@ -1039,7 +1039,7 @@ public class GameController : MonoBehaviour
 		ballScript.speed = 0;
 		ballScript.zSpeed = 0;
 		ballScript.height = 0;
-		soundManager.PlaySound(1);
+		soundManager.PlaySound(SoundID.WHISTLE_END);
 		penalties = false;
 		automoving = 2;
 		
@@ -2108,7 +2108,7 @@ public class GameController : MonoBehaviour
 				AddGoalData(2);
 				if(lastControllersTID[0] == 1)
 					AddShotToGoal(true);
-				soundManager.PlaySound(4);
+				soundManager.PlaySound(SoundID.GOAL);
 			}
 			else
 			{
@@ -2117,7 +2117,7 @@ public class GameController : MonoBehaviour
 				AddGoalData(1);
 				if(lastControllersTID[0] == 0)
 					AddShotToGoal(true);
-				soundManager.PlaySound(4);
+				soundManager.PlaySound(SoundID.GOAL);
 			}
 		}
 		//Away team goal
@@ -2130,7 +2130,7 @@ public class GameController : MonoBehaviour
 				AddGoalData(1);
 				if(lastControllersTID[0] == 0)
 					AddShotToGoal(true);
-				soundManager.PlaySound(4);
+				soundManager.PlaySound(SoundID.GOAL);
 			}
 			else
 			{
@@ -2139,7 +2139,7 @@ public class GameController : MonoBehaviour
 				AddGoalData(2);
 				if(lastControllersTID[0] == 1)
 					AddShotToGoal(true);
-				soundManager.PlaySound(4);
+				soundManager.PlaySound(SoundID.GOAL);
 			}
 		}
 		

@@ -94,7 +94,7 @@ public class IngameButtonHandler : MonoBehaviour
 				PlayerPrefs.SetInt("sound", 1);	//0 sound off, 1 sound on
 				GameObject.Find("MenuQuitButton Sounds").GetComponent<SpriteRenderer>().sprite = ingameMenuHandler.checkBox[0];
 				
-				gameController.soundManager.PlaySound(0);
+				gameController.soundManager.PlaySound(SoundID.CROWD);
 				gameController.soundManager.nextHornTime = Random.Range(30, 60);
 				}
 			}

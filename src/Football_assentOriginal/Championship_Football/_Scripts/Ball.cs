@@ -191,7 +191,7 @@ public class Ball : MonoBehaviour
                         gameController.timerEnabled = false;
 
                         gameController.RefFlagging(y, 2);
-                        gameController.soundManager.PlaySound(10);
+                        gameController.soundManager.PlaySound(SoundID.WHISTLE);
 
                         gameController.ResetOffside();
                         gameController.ResetAutopassReceivers();
@@ -455,9 +455,9 @@ public class Ball : MonoBehaviour
 
         for (int y = 0; y < cycles; y++)
         {
-            tempXf = Mathf.Cos(0.017453292f * angle) * (speed / cycles);
+            tempXf = Mathf.Cos(Mathf.Deg2Rad * angle) * (speed / cycles);
             tempXf = transform.position.x + tempXf;
-            tempYf = Mathf.Sin(0.017453292f * angle) * (speed / cycles);
+            tempYf = Mathf.Sin(Mathf.Deg2Rad * angle) * (speed / cycles);
             tempYf = transform.position.y - tempYf;
             transform.position = new Vector3(tempXf, tempYf, 0);
 
@@ -517,7 +517,7 @@ public class Ball : MonoBehaviour
             if (Time.time > gameController.penaltyGoalSoundTime)
             { 
                 gameController.penaltyGoalSoundTime = Time.time + 5;
-                gameController.soundManager.PlaySound(4); 
+                gameController.soundManager.PlaySound(SoundID.GOAL); 
             }
         }
     }
@@ -618,12 +618,12 @@ public class Ball : MonoBehaviour
             zSpeed = SpeedToHeAngle (bounceSpeed, ang);
 
             height = 0.41f;
-            yMove = Mathf.Sin(0.017453292f * ang) * 0.056f;
+            yMove = Mathf.Sin(Mathf.Deg2Rad * ang) * 0.056f;
             height = height - yMove;
 
             ang = GetAngle (new Vector2(0f, -7.2f), new Vector2(0f, transform.position.y));
 
-            yMove = Mathf.Sin(0.017453292f * ang) * 0.056f;
+            yMove = Mathf.Sin(Mathf.Deg2Rad * ang) * 0.056f;
             float yy = -7.2f - yMove;
             transform.position = new Vector3 (transform.position.x, yy, transform.position.z);
 
@@ -632,7 +632,7 @@ public class Ball : MonoBehaviour
             speed *= 0.5f;
             zSpeed *= 0.5f;
 
-            gameController.soundManager.PlaySound(9);
+            gameController.soundManager.PlaySound(SoundID.KICK);
 
             gameController.keeperDistanceShot = -1;
         }
@@ -658,12 +658,12 @@ public class Ball : MonoBehaviour
             zSpeed = SpeedToHeAngle (bounceSpeed, ang);
 
             height = 0.41f;
-            yMove = Mathf.Sin(0.017453292f * ang) * 0.056f;
+            yMove = Mathf.Sin(Mathf.Deg2Rad * ang) * 0.056f;
             height = height - yMove;
 
             ang = GetAngle(new Vector2(0f, 7.2f), new Vector2(0f, transform.position.y));
 
-            yMove = Mathf.Sin(0.017453292f * ang) * 0.056f;
+            yMove = Mathf.Sin(Mathf.Deg2Rad * ang) * 0.056f;
             float yy = 7.2f - yMove;
             transform.position = new Vector3 (transform.position.x, yy, transform.position.z);
 
@@ -672,7 +672,7 @@ public class Ball : MonoBehaviour
             speed *= 0.5f;
             zSpeed *= 0.5f;
 
-            gameController.soundManager.PlaySound(9);
+            gameController.soundManager.PlaySound(SoundID.KICK);
 
             gameController.keeperDistanceShot = -1;
         }
@@ -692,10 +692,10 @@ public class Ball : MonoBehaviour
     {
         angle = GetAngle (hitPos, transform.position);
 
-        float tempXf = Mathf.Cos(0.017453292f * angle) * 0.055f;
+        float tempXf = Mathf.Cos(Mathf.Deg2Rad * angle) * 0.055f;
         tempXf = hitPos.x + tempXf;
 
-        float tempYf = Mathf.Sin(0.017453292f * angle) * 0.055f;
+        float tempYf = Mathf.Sin(Mathf.Deg2Rad * angle) * 0.055f;
         tempYf = hitPos.y - tempYf;
         transform.position = new Vector3(tempXf, tempYf, 0);
 
@@ -705,7 +705,7 @@ public class Ball : MonoBehaviour
         //Keepers get bad redirects
         gameController.keeperDistanceShot = -1;
 
-        gameController.soundManager.PlaySound(9);
+        gameController.soundManager.PlaySound(SoundID.KICK);
     }
 
     private void TopNet()
@@ -886,7 +886,7 @@ public class Ball : MonoBehaviour
         //ZSPEED
         if (zSpeed != 0)
         {
-            float tempYf = Mathf.Sin(0.017453292f * zSpeed) * zSpeedDecrease;
+            float tempYf = Mathf.Sin(Mathf.Deg2Rad * zSpeed) * zSpeedDecrease;
             height += tempYf;
 
             if (height < 0)
@@ -1016,10 +1016,10 @@ public class Ball : MonoBehaviour
                 gameController.playerScripts[closestTID, closestPID].speed = gameController.playerScripts[closestTID, closestPID].GetMaxSpeed() - gameController.playerScripts[closestTID, closestPID].controlSpeedDecrease;
             }
 
-            float tempXf = Mathf.Cos(0.017453292f * angle) * 0.0325f;
+            float tempXf = Mathf.Cos(Mathf.Deg2Rad * angle) * 0.0325f;
             tempXf = gameController.playerTransform[closestTID, closestPID].position.x + tempXf;
 
-            float tempYf = Mathf.Sin(0.017453292f * angle) * 0.0325f;
+            float tempYf = Mathf.Sin(Mathf.Deg2Rad * angle) * 0.0325f;
             tempYf = gameController.playerTransform[closestTID, closestPID].position.y - tempYf;
 
             transform.position = new Vector2 (tempXf, tempYf);
