@@ -103,9 +103,7 @@ public class Keeper : MonoBehaviour
   void StopKeeperAtPenalty()
   {
     if (automoving) return;
-    PenaltyProcess seco;
-	seco = gameController.playerScripts[gameController.penaltyTID, gameController.penaltyPID].penaltyProcess;
-	if (seco == PenaltyProcess.WAITING_AFTER_SHOOT) return;
+	if (gameController.playerScripts[gameController.penaltyTID, gameController.penaltyPID].penaltyProcess == PenaltyProcess.WAITING_AFTER_SHOOT) return;
 	direction = GetAngle(transform.position, new Vector2(0, 5.76f));
   }
 
@@ -657,7 +655,7 @@ public class Keeper : MonoBehaviour
     if (divingDelay > 0) return;
     if (Vector3.Distance(automovingCoords, transform.position) < 0.03f) 
     {
-      transform.position = (Vector3)automovingCoords;
+      transform.position = automovingCoords;
       automoving = false;
       speed = 0;
     }

@@ -56,7 +56,7 @@ public class Nation {
 		else if(skinPreset == SkinPreset.SOUTHAMERICA)
 			return (byte)UnityEngine.Random.Range(0, 2);
 		else if(skinPreset == SkinPreset.ASIA)
-			return (byte)1;
+			return 1;
 		else if(skinPreset == SkinPreset.ALL)
 			return (byte)UnityEngine.Random.Range(0, 4);
 		else 

@@ -1206,9 +1206,7 @@ public class Player : MonoBehaviour
         {
             if(defPlayerDuringCorner > 0)
             {
-                Vector2 someizza = new Vector3(0, 0);                
-                wantedCoords = someizza;
-                wantedCoords = someizza;
+                wantedCoords = new Vector2(0, 0);
             }
         }
     }

@@ -370,8 +370,7 @@ public class GameController : MonoBehaviour
 		
 		if(!Vars.isQuickMatch)
 		{
-			int starTipShown = PlayerPrefs.GetInt("isLockedStar1",1);
-			if(starTipShown == 1)
+			if(PlayerPrefs.GetInt("isLockedStar1",1) == 1)
 				is2StarsLocked = true;
 		}
 		
@@ -1859,7 +1858,7 @@ public class GameController : MonoBehaviour
 				if(playerScripts[opponentTID, p].fallDelay > 0)
 					continue;
 				
-				if(playerScripts[opponentTID, p].position != Position.D && (int)playerScripts[opponentTID, p].position != (int)Position.G)
+				if(playerScripts[opponentTID, p].position != Position.D && playerScripts[opponentTID, p].position != Position.G)
 					continue;
 				
 				distance = Vector3.Distance(playerTransform[opponentTID, p].position, ballTransform.position);

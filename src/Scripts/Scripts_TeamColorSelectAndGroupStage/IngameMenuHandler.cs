@@ -20,7 +20,7 @@ public class IngameMenuHandler : MonoBehaviour
 		menuNull = GameObject.Find ("MenuNull").transform;
 		menuFinalResult = GameObject.Find ("MenuFinalResult").transform;
 		menuQuit = GameObject.Find ("MenuQuit").transform;
-		checkBox = (Sprite[]) Resources.LoadAll<Sprite>("checkBox");		
+		checkBox = Resources.LoadAll<Sprite>("checkBox");		
 		cameraFollow = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraFollow>();
 		HideMenus();
 		}
