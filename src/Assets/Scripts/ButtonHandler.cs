@@ -19,34 +19,34 @@ public class ButtonHandler : MonoBehaviour
 			return;
 		}
 		
-		string parent_Name = this.transform.gameObject.name;
+		string buttonName = this.transform.gameObject.name;
 		
-		if(parent_Name.Equals("MenuMainButton Rate"))
+		if(buttonName.Equals("MenuMainButton Rate"))
 		{
 		}
 		
 		//pressed the button to open the Android store page
-		if(parent_Name.Equals("MenuMainButton Android"))
+		if(buttonName.Equals("MenuMainButton Android"))
 		{
 			if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android) return;
 			Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_ANDROID_APP_ID");
 		}
 		
 		//pressed the button to open the iPhone store page
-		if(parent_Name.Equals("MenuMainButton IPhone"))
+		if(buttonName.Equals("MenuMainButton IPhone"))
 		{
 			if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android) return;
 			Application.OpenURL("https://itunes.apple.com/us/app/counterattack-soccer/idYOUR_IOS_APP_ID");
 		}
 		
 		//pressed the button to open the Facebook page
-		if(parent_Name.Equals("MenuMainButton Facebook"))
+		if(buttonName.Equals("MenuMainButton Facebook"))
 		{
 			Application.OpenURL("https://www.facebook.com/YOUR_FACEBOOK_PAGE_ID");
 		}
 		
 		//pressed the button to start a quick match
-		if(parent_Name.Equals("MenuMainButton QuickMatch"))
+		if(buttonName.Equals("MenuMainButton QuickMatch"))
 		{
 			//set everything for a quickmatch
 			Vars.isQuickMatch = true;
@@ -61,7 +61,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//pressed the button to start a world cup
-		if(parent_Name.Equals("MenuMainButton WorldCup"))
+		if(buttonName.Equals("MenuMainButton WorldCup"))
 		{
 			Vars.isQuickMatch = false;
 			Vars.showMenuOnStart = 1;
@@ -82,7 +82,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 
 		//pressed the button to start a single player league
-		if(parent_Name.Equals("MenuMainButton League"))
+		if(buttonName.Equals("MenuMainButton League"))
 		{
 			Vars.isQuickMatch = false;
 			Vars.showMenuOnStart = 2;
@@ -103,7 +103,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//pressed the options button
-		if(parent_Name.Equals("MenuMainButton Options"))
+		if(buttonName.Equals("MenuMainButton Options"))
 		{
 			if(Vars.offsideEnabled == true) GameObject.Find("MenuOptionsButton Offsides").GetComponent<SpriteRenderer>().sprite = menuHandler.checkBox[0];
 			else GameObject.Find("MenuOptionsButton Offsides").GetComponent<SpriteRenderer>().sprite = menuHandler.checkBox[1];
@@ -115,14 +115,14 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the back button from the options menu
-		if(parent_Name.Equals("MenuOptionsButton Back"))
+		if(buttonName.Equals("MenuOptionsButton Back"))
 		{
 			menuHandler.ShowMenu(MenuID.MenuMain);
 			menuHandler.adsGameObject.ShowInterstital();
 		}
 		
 		//have pressed the previous match time button
-		if(parent_Name.Equals("MenuOptionsButton DecTime"))
+		if(buttonName.Equals("MenuOptionsButton DecTime"))
 		{
 			Vars.matchLength--;
 			if(Vars.matchLength < 0) Vars.matchLength = 0;
@@ -132,7 +132,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the next match time button
-		if(parent_Name.Equals("MenuOptionsButton IncTime"))
+		if(buttonName.Equals("MenuOptionsButton IncTime"))
 		{
 			Vars.matchLength++;
 			if(Vars.matchLength > 3) Vars.matchLength = 3;
@@ -142,7 +142,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the offside button
-		if(parent_Name.Equals("MenuOptionsButton Offsides"))
+		if(buttonName.Equals("MenuOptionsButton Offsides"))
 		{
 			if(Vars.offsideEnabled == true)
 			{
@@ -160,7 +160,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the sound on/off button
-		if(parent_Name.Equals("MenuOptionsButton Sounds"))
+		if(buttonName.Equals("MenuOptionsButton Sounds"))
 		{
 			if(Vars.soundsEnabled == true)
 			{
@@ -178,14 +178,14 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//press the back button from quickmatch
-		if(parent_Name.Equals("MenuSelectTeamsButton Back"))
+		if(buttonName.Equals("MenuSelectTeamsButton Back"))
 		{
 			menuHandler.ShowMenu(MenuID.MenuMain);
 			menuHandler.adsGameObject.ShowInterstital();
 		}
 		
 		//press the previous home team button
-		if(parent_Name.Equals("MenuSelectTeamsButton DecHome"))
+		if(buttonName.Equals("MenuSelectTeamsButton DecHome"))
 		{
 			//change the nation ID
 			Vars.natID[0]--;
@@ -195,7 +195,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//press the next home team button
-		if(parent_Name.Equals("MenuSelectTeamsButton IncHome"))
+		if(buttonName.Equals("MenuSelectTeamsButton IncHome"))
 		{
 			//change the nation ID
 			Vars.natID[0]++;
@@ -205,7 +205,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//press the previous away team button
-		if(parent_Name.Equals("MenuSelectTeamsButton DecAway"))
+		if(buttonName.Equals("MenuSelectTeamsButton DecAway"))
 		{
 			//change the nation ID
 			Vars.natID[1]--;
@@ -215,7 +215,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//press the next away team button
-		if(parent_Name.Equals("MenuSelectTeamsButton IncAway"))
+		if(buttonName.Equals("MenuSelectTeamsButton IncAway"))
 		{
 			//change the nation ID
 			Vars.natID[1]++;
@@ -225,7 +225,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//press the start button from quickmatch
-		if(parent_Name.Equals("MenuSelectTeamsButton Start"))
+		if(buttonName.Equals("MenuSelectTeamsButton Start"))
 		{
 			//setup the match before the tactic menu!
 			Vars.formations[0] = WorldCupManager._nations[Vars.natID[0]].formation;
@@ -245,14 +245,14 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the back button from worldcup selection menu
-		if(parent_Name.Equals("MenuWorldCupSelectButton Back"))
+		if(buttonName.Equals("MenuWorldCupSelectButton Back"))
 		{
 			menuHandler.ShowMenu(MenuID.MenuMain);
 			menuHandler.adsGameObject.ShowInterstital();
 		}
 		
 		//have pressed the new button in the worldcup selection menu
-		if(parent_Name.Equals("MenuWorldCupSelectButton New"))
+		if(buttonName.Equals("MenuWorldCupSelectButton New"))
 		{
 			//start with the first country
 			Vars.selectedNat = 0;
@@ -262,7 +262,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 
 		//have pressed the continue button in the worldcup selection menu
-		if(parent_Name.Equals("MenuWorldCupSelectButton Continue"))
+		if(buttonName.Equals("MenuWorldCupSelectButton Continue"))
 		{
 			string prefFormation = PlayerPrefs.GetString("preferredFormation");
 			Vars.preferredFormation = menuHandler.formationManager.StringToFormation(prefFormation);
@@ -273,14 +273,14 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the back button from League selection menu
-		if(parent_Name.Equals("MenuLeagueSelectButton Back"))
+		if(buttonName.Equals("MenuLeagueSelectButton Back"))
 		{
 			menuHandler.ShowMenu(MenuID.MenuMain);
 			menuHandler.adsGameObject.ShowInterstital();
 		}
 		
 		//have pressed the new button in the league selection menu
-		if(parent_Name.Equals("MenuLeagueSelectButton New"))
+		if(buttonName.Equals("MenuLeagueSelectButton New"))
 		{
 			//start with the first country
 			Vars.selectedNat = 0;
@@ -290,7 +290,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 
 		//have pressed the continue button in the league selection menu
-		if(parent_Name.Equals("MenuLeagueSelectButton Continue"))
+		if(buttonName.Equals("MenuLeagueSelectButton Continue"))
 		{
 			menuHandler.adsGameObject.BannerVisible(false);
 			string prefFormation = PlayerPrefs.GetString("preferredFormation");
@@ -303,7 +303,7 @@ public class ButtonHandler : MonoBehaviour
 
 		
 		//have pressed the back button from team selection screen
-		if(parent_Name.Equals("MenuSelectWCTeamButton Back"))
+		if(buttonName.Equals("MenuSelectWCTeamButton Back"))
 		{
 			if(PlayerPrefs.GetInt("SavedGame") == 0)
 			{
@@ -317,7 +317,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the previous team button
-		if(parent_Name.Equals("MenuSelectWCTeamButton Dec"))
+		if(buttonName.Equals("MenuSelectWCTeamButton Dec"))
 		{
 			for(int i = 0; i < 9999; i ++)
 			{
@@ -330,7 +330,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the next team button
-		if(parent_Name.Equals("MenuSelectWCTeamButton Inc"))
+		if(buttonName.Equals("MenuSelectWCTeamButton Inc"))
 		{
 			for(int i = 0; i < 9999; i ++)
 			{
@@ -343,7 +343,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the select team button
-		if(parent_Name.Equals("MenuSelectWCTeamButton Select"))
+		if(buttonName.Equals("MenuSelectWCTeamButton Select"))
 		{
 			SetPreferredFormation(WorldCupManager._nations[Vars.selectedNat].formation);
 			worldCupManager.NewWorldCup();
@@ -353,7 +353,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the back button from team selection screen
-		if(parent_Name.Equals("MenuSelectLeagueTeamButton Back"))
+		if(buttonName.Equals("MenuSelectLeagueTeamButton Back"))
 		{
 			if(PlayerPrefs.GetInt("SavedGameLeague") == 0)
 			{
@@ -367,7 +367,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the previous team button
-		if(parent_Name.Equals("MenuSelectLeagueTeamButton Dec"))
+		if(buttonName.Equals("MenuSelectLeagueTeamButton Dec"))
 		{
 			Vars.selectedNat--;
 			if(Vars.selectedNat < 0) Vars.selectedNat = WorldCupManager._nations.Count-1;
@@ -376,7 +376,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the next team button
-		if(parent_Name.Equals("MenuSelectLeagueTeamButton Inc"))
+		if(buttonName.Equals("MenuSelectLeagueTeamButton Inc"))
 		{
 			Vars.selectedNat++;
 			if(Vars.selectedNat > WorldCupManager._nations.Count-1) Vars.selectedNat = 0;
@@ -385,7 +385,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the select team button
-		if(parent_Name.Equals("MenuSelectLeagueTeamButton Select"))
+		if(buttonName.Equals("MenuSelectLeagueTeamButton Select"))
 		{
 			menuHandler.adsGameObject.BannerVisible(false);
 			SetPreferredFormation(WorldCupManager._nations[Vars.selectedNat].formation);
@@ -396,14 +396,14 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the back button from the groups screen
-		if(parent_Name.Equals("MenuGroupsButton Back"))
+		if(buttonName.Equals("MenuGroupsButton Back"))
 		{
 			menuHandler.ShowMenu(MenuID.MenuMain);
 			menuHandler.adsGameObject.ShowInterstital();
 		}
 		
 		//have pressed the previous group button from the groups screen
-		if(parent_Name.Equals("MenuGroupsButton Dec"))
+		if(buttonName.Equals("MenuGroupsButton Dec"))
 		{
 			Vars.currentGroupToShow--;
 			if(Vars.currentGroupToShow < 0) Vars.currentGroupToShow = 0;
@@ -412,7 +412,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the next group button from the groups screen
-		if(parent_Name.Equals("MenuGroupsButton Inc"))
+		if(buttonName.Equals("MenuGroupsButton Inc"))
 		{
 			Vars.currentGroupToShow++;
 			if(Vars.currentGroupToShow > 7) Vars.currentGroupToShow = 7;
@@ -421,7 +421,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the continue button from the groups screen
-		if(parent_Name.Equals("MenuGroupsButton Continue"))
+		if(buttonName.Equals("MenuGroupsButton Continue"))
 		{
 			if(worldCupManager.GetCurrentPlayoffRound() > -1)
 			{
@@ -447,7 +447,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the back button from myleague teams screen
-		if(parent_Name.Equals("MenuLeaguesButton Back"))
+		if(buttonName.Equals("MenuLeaguesButton Back"))
 		{
 			menuHandler.adsGameObject.BannerVisible(true);
 			menuHandler.ShowMenu(MenuID.MenuMain);
@@ -455,7 +455,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the previous league button from myleague teams screen
-		if(parent_Name.Equals("MenuLeaguesButton Dec"))
+		if(buttonName.Equals("MenuLeaguesButton Dec"))
 		{
 			Vars.currentLeagueToShow--;
 			if(Vars.currentLeagueToShow < 0) Vars.currentLeagueToShow = 0;
@@ -464,7 +464,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the next league button from myleague teams screen
-		if(parent_Name.Equals("MenuLeaguesButton Inc"))
+		if(buttonName.Equals("MenuLeaguesButton Inc"))
 		{
 			Vars.currentLeagueToShow++;
 			if(Vars.currentLeagueToShow > 3) Vars.currentLeagueToShow = 3;
@@ -473,14 +473,14 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the continue button from myleague teams screen
-		if(parent_Name.Equals("MenuLeaguesButton Continue"))
+		if(buttonName.Equals("MenuLeaguesButton Continue"))
 		{
 			menuHandler.adsGameObject.BannerVisible(true);
 			menuHandler.ShowFixtures(false);
 			menuHandler.adsGameObject.ShowInterstital();
 		}
 		
-		if(parent_Name.Equals("MenuLeaguesButton NewSeason"))
+		if(buttonName.Equals("MenuLeaguesButton NewSeason"))
 		{
 			worldCupManager.PrepareNewSeason();
 			worldCupManager.SaveLeagueData();
@@ -489,7 +489,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 
 		//have pressed the back button from the playoff tree
-		if(parent_Name.Equals("MenuPlayoffsButton Back"))
+		if(buttonName.Equals("MenuPlayoffsButton Back"))
 		{
 			menuHandler.ShowGroup(worldCupManager.GetOwnGroupID());
 			menuHandler.ShowMenu(MenuID.MenuGroups);
@@ -498,7 +498,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 
 		//have pressed the continue button in the playoff tree
-		if(parent_Name.Equals("MenuPlayoffsButton Continue"))
+		if(buttonName.Equals("MenuPlayoffsButton Continue"))
 		{
 			//the final has been played -> the cup is over, back to the main menu
 			if(worldCupManager.IsPlayoffRoundPlayed(3))
@@ -541,7 +541,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the back button from the fixtures screen
-		if(parent_Name.Equals("MenuFixturesButton Back"))
+		if(buttonName.Equals("MenuFixturesButton Back"))
 		{
 			menuHandler.adsGameObject.BannerVisible(false);
 			menuHandler.ShowMenu(MenuID.MenuLeagues);
@@ -549,7 +549,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the play button in the fixture screen
-		if(parent_Name.Equals("MenuFixturesButton Play"))
+		if(buttonName.Equals("MenuFixturesButton Play"))
 		{
 			//determine the teams for the match and the ai skill
 			SetLeagueTeams();
@@ -565,7 +565,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the continue button in the fixture screen
-		if(parent_Name.Equals("MenuFixturesButton Continue"))
+		if(buttonName.Equals("MenuFixturesButton Continue"))
 		{
 			//add the league points, save and show the league table
 			menuHandler.adsGameObject.BannerVisible(false);
@@ -577,7 +577,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the back button from tactic screen
-		if(parent_Name.Equals("MenuTacticsButton Back"))
+		if(buttonName.Equals("MenuTacticsButton Back"))
 		{
 			//go back to the quickmatch team selection
 			if(Vars.isQuickMatch)
@@ -609,7 +609,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//press the previous home button
-		if(parent_Name.Equals("MenuTacticsButton DecTacticHome"))
+		if(buttonName.Equals("MenuTacticsButton DecTacticHome"))
 		{
 			Vars.formations[0] = menuHandler.formationManager.ChangeFormation(Vars.formations[0], false);
 			SetPreferredFormation(Vars.formations[0]); //even if its AI form, we take it as preferred
@@ -618,7 +618,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//press the next home button
-		if(parent_Name.Equals("MenuTacticsButton IncTacticHome"))
+		if(buttonName.Equals("MenuTacticsButton IncTacticHome"))
 		{
 			Vars.formations[0] = menuHandler.formationManager.ChangeFormation(Vars.formations[0], true);
 			SetPreferredFormation(Vars.formations[0]);  //even if its AI form, we take it as preferred
@@ -627,7 +627,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//press the previous away button
-		if(parent_Name.Equals("MenuTacticsButton DecTacticAway"))
+		if(buttonName.Equals("MenuTacticsButton DecTacticAway"))
 		{
 			Vars.formations[1] = menuHandler.formationManager.ChangeFormation(Vars.formations[1], false);
 			SetPreferredFormation(Vars.formations[1]);  //even if its AI form, we take it as preferred
@@ -636,7 +636,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//press the next away button
-		if(parent_Name.Equals("MenuTacticsButton IncTacticAway"))
+		if(buttonName.Equals("MenuTacticsButton IncTacticAway"))
 		{
 			Vars.formations[1] = menuHandler.formationManager.ChangeFormation(Vars.formations[1], true);
 			SetPreferredFormation(Vars.formations[1]);  //even if its AI form, we take it as preferred
@@ -645,7 +645,7 @@ public class ButtonHandler : MonoBehaviour
 		}
 		
 		//have pressed the match start button
-		if(parent_Name.Equals("MenuTacticsButton Start"))
+		if(buttonName.Equals("MenuTacticsButton Start"))
 		{
 			//set the correct skins depending on the match
 			for(int i = 0; i < 2; i ++) Vars.keeperSkin[i] = WorldCupManager._nations[Vars.natID[i]].skinPreset;
@@ -662,7 +662,7 @@ public class ButtonHandler : MonoBehaviour
 			Application.LoadLevel("Game");
 		}
 
-		if(parent_Name.Equals("MenuTacticsButton DecDifficulty"))
+		if(buttonName.Equals("MenuTacticsButton DecDifficulty"))
 		{
 			Vars.difficulty--;
 			if(Vars.difficulty < 0) Vars.difficulty = 0;
@@ -671,7 +671,7 @@ public class ButtonHandler : MonoBehaviour
 			menuHandler.adsGameObject.ShowInterstital();
 		}
 
-		if(parent_Name.Equals("MenuTacticsButton IncDifficulty"))
+		if(buttonName.Equals("MenuTacticsButton IncDifficulty"))
 		{
 			Vars.difficulty++;
 			if(Vars.difficulty > 2) Vars.difficulty = 2;
@@ -750,10 +750,10 @@ public class ButtonHandler : MonoBehaviour
 		if(team == "Home") form = Vars.formations[0];
 		else form = Vars.formations[1];
 		
-		Transform parent_Home = GameObject.Find("Buttons" + team).transform;
+		Transform buttonsParent = GameObject.Find("Buttons" + team).transform;
 		for(int i = 0; i < 10; i ++)
 		{
-			Transform child = parent_Home.FindChild("Button" + i);
+			Transform child = buttonsParent.FindChild("Button" + i);
 			pos = menuHandler.formationManager.GetPosition(form, i);
 			side = menuHandler.formationManager.GetSide(form, i);
 			child.transform.localPosition = menuHandler.formationManager.GetButtonPos(pos, side);
@@ -770,15 +770,15 @@ public class ButtonHandler : MonoBehaviour
 		if(team == "Home") countryName = WorldCupManager._nations[Vars.natID[0]].longname;
 		else countryName = WorldCupManager._nations[Vars.natID[1]].longname;
 
-		Transform parent_Home = GameObject.Find("Buttons" + team).transform;
+		Transform buttonsParent = GameObject.Find("Buttons" + team).transform;
 		Sprite spriteFlag = Resources.Load<Sprite>("Flags/" + countryName);
 		for(int i = 0; i < 10; i ++) 
 		{
-			Transform child = parent_Home.FindChild("Button" + i);
+			Transform child = buttonsParent.FindChild("Button" + i);
 			child.transform.GetComponent<SpriteRenderer>().sprite = spriteFlag;
 		}
 
-		Transform child_GK = parent_Home.FindChild("ButtonGK");
+		Transform child_GK = buttonsParent.FindChild("ButtonGK");
 		child_GK.transform.GetComponent<SpriteRenderer>().sprite = spriteFlag;
 	}
 	

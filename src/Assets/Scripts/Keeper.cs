@@ -602,12 +602,12 @@ public class Keeper : MonoBehaviour
     ballInPossesDelay--;
     if (ballInPossesDelay > 0) return;
 
-    bool bol = false;
-    if (Vector2.Distance(new Vector2(-0.66f, -7.20f), gameController.ballTransform.position) < 0.055f) bol = true;
-    if (Vector2.Distance(new Vector2(0.66f, -7.20f), gameController.ballTransform.position) < 0.055f) bol = true;
-    if (Vector2.Distance(new Vector2(-0.66f, 7.20f), gameController.ballTransform.position) < 0.055f) bol = true;
-    if (Vector2.Distance(new Vector2(0.66f, 7.20f), gameController.ballTransform.position) < 0.055f) bol = true;
-    if (bol)
+    bool ballAtPost = false;
+    if (Vector2.Distance(new Vector2(-0.66f, -7.20f), gameController.ballTransform.position) < 0.055f) ballAtPost = true;
+    if (Vector2.Distance(new Vector2(0.66f, -7.20f), gameController.ballTransform.position) < 0.055f) ballAtPost = true;
+    if (Vector2.Distance(new Vector2(-0.66f, 7.20f), gameController.ballTransform.position) < 0.055f) ballAtPost = true;
+    if (Vector2.Distance(new Vector2(0.66f, 7.20f), gameController.ballTransform.position) < 0.055f) ballAtPost = true;
+    if (ballAtPost)
     {
       float angle = 0;
 	  float newX;

@@ -38,7 +38,7 @@ public class MenuHandler : MonoBehaviour {
     }
 
     void Start() {
-        bool showInterstitial = false;
+        bool showBanner = false;
         adsGameObject = GameObject.Find("AdsGameObject").GetComponent<AdsGameObject>();
         worldCupManager = GameObject.Find("WorldCupManager").GetComponent<WorldCupManager>();
 		unlockMover = GameObject.Find ("UnlockMover").GetComponent<UnlockMover> ();
@@ -66,7 +66,7 @@ public class MenuHandler : MonoBehaviour {
 		if (Vars.showMenuOnStart == 0) {
 			menuMain.transform.position = new Vector2 (0, 0);
 			currentMenu = MenuID.MenuMain;
-			showInterstitial = true;
+			showBanner = true;
 		}
         if (Vars.showMenuOnStart == 1)
         {
@@ -79,7 +79,7 @@ public class MenuHandler : MonoBehaviour {
 				ShowGroup (worldCupManager.GetOwnGroupID ());
 				menuGroups.transform.position = new Vector2 (0, 0);
 				currentMenu = MenuID.MenuGroups;
-				showInterstitial = true;
+				showBanner = true;
 				if (worldCupManager.GetFixtureRound () == -1) {
 					worldCupManager.GeneratePlayoffTree ();
 					for (int j = 0; j < 8; j++) {
@@ -105,18 +105,18 @@ public class MenuHandler : MonoBehaviour {
             worldCupManager.SaveData();
         }
         if (Vars.showMenuOnStart == 2) {
-			showInterstitial = true;
+			showBanner = true;
 			worldCupManager.CalculateLeagueResults ();
 			ShowFixtures (true);
 		}
 
-		if (showInterstitial) {
+		if (showBanner) {
 			adsGameObject.BannerVisible(true);
 		}
 
 		adsGameObject.ShowInterstital();
 
-        DisableLockPadPositionStuffOnWebPlayer();
+        HideLinkButtonsByPlatform();
     }
 
     void Update() {
@@ -537,7 +537,7 @@ public class MenuHandler : MonoBehaviour {
         ShowMenu(MenuID.MenuFixtures);
     }
 
-    private void DisableLockPadPositionStuffOnWebPlayer() {
+    private void HideLinkButtonsByPlatform() {
         if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android) {
             GameObject.Find("MenuMainButton Android").GetComponent<SpriteRenderer>().enabled = false;
             GameObject.Find("MenuMainButton IPhone").GetComponent<SpriteRenderer>().enabled = false;

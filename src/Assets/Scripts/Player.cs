@@ -663,9 +663,9 @@ public class Player : MonoBehaviour
             else
             {
                 opponentGoalY += Random.Range(-0.2f, 0.2f);
-                float xta = Random.Range(-0.2f, 0.2f);
+                float targetX = Random.Range(-0.2f, 0.2f);
 
-                float dir = GetAngle(transform.position, new Vector2(xta, opponentGoalY));
+                float dir = GetAngle(transform.position, new Vector2(targetX, opponentGoalY));
                 dir += Random.Range(-20, 20);
                 gameController.ballScript.DoLeftKick(150f, dir, false);
             }
@@ -861,7 +861,7 @@ public class Player : MonoBehaviour
 
     public bool isReceivingAutopass = false;
 
-    private bool throwInAmin = false;
+    private bool throwInAnim = false;
 
     public float freekickTime = 0;
 
@@ -923,7 +923,7 @@ public class Player : MonoBehaviour
 
             if(gameController.throwInTID > -1)
             {
-                throwInAmin = true;
+                throwInAnim = true;
                 gameController.ballScript.height = 0.27f;
             }
 
@@ -980,7 +980,7 @@ public class Player : MonoBehaviour
            
 
             AIGotoFreekickPos = false;
-            throwInAmin = false;
+            throwInAnim = false;
             if (gameController.throwInTID > -1)
             {
                 if(isPlayer)
@@ -1374,7 +1374,7 @@ public class Player : MonoBehaviour
             }
         }
 
-        if(throwInAmin)
+        if(throwInAnim)
         {
 
             if (direction < 22.5f || direction >= 337.5f)
@@ -2270,8 +2270,8 @@ public class Player : MonoBehaviour
 
                 if(Vector2.Distance(wantedCoords, gameController.freekickCoords) < 1.5f)
                 {
-                    Vector2 izza = wantedCoords - gameController.freekickCoords;
-                    wantedCoords = gameController.freekickCoords + izza.normalized * 1.5f;
+                    Vector2 offset = wantedCoords - gameController.freekickCoords;
+                    wantedCoords = gameController.freekickCoords + offset.normalized * 1.5f;
                 }
             }
             else if (gameController.teamTakingCorner > -1)

@@ -25,18 +25,16 @@ public class UnlockMover : MonoBehaviour {
 
 	void AnimateMenus(){
 		
-		float temp;
-		float temp2;
-		temp = 0.5f;
-		temp2 = 10f;
+		float smoothTime = 0.5f;
+		float maxSpeed = 10f;
 		if(isAnimating == 1){
-			transform.localPosition = Vector3.SmoothDamp(transform.localPosition, new Vector3( 0, 0, orgZAxis), ref currentVelocity, temp, temp2, Time.deltaTime);
+			transform.localPosition = Vector3.SmoothDamp(transform.localPosition, new Vector3( 0, 0, orgZAxis), ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
 			if(Vector3.Distance(transform.localPosition, new Vector3( 0, 0, orgZAxis)) < 0.01f)
 				isAnimating = 2;
 		}
 		
 		if(isAnimating == 2){
-			transform.localPosition = Vector3.SmoothDamp(transform.localPosition, new Vector3( -hidePos, 0, orgZAxis), ref currentVelocity, temp, temp2, Time.deltaTime);
+			transform.localPosition = Vector3.SmoothDamp(transform.localPosition, new Vector3( -hidePos, 0, orgZAxis), ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
 			
 			if(Vector3.Distance(transform.localPosition, new Vector3( -hidePos, 0, orgZAxis)) < 0.1f){
 				isAnimating =0;

@@ -2223,82 +2223,82 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public void CheckPlayersInOffside()
 	{
-		byte oneDrop = 0;
+		byte attackDirection = 0;
 		
 		ResetOffside(); 
 
-		byte tID;
-		int pID = lastControllersTID[0];
-		int ppID = lastControllersPID[0];
+		byte defendTID;
+		int attackTID = lastControllersTID[0];
+		int passerPID = lastControllersPID[0];
 		bool offside = false;
 		freekickCoords = Vector2.zero;
-		if(pID == 0)
-			tID = 1;
+		if(attackTID == 0)
+			defendTID = 1;
 		else
-			tID = 0;
+			defendTID = 0;
 			
-		if(pID == 0 && homeSide == 1)
-			oneDrop = 2;
-		if(pID == 0 && homeSide == 2)
-			oneDrop = 1;
-		if(pID == 1 && homeSide == 1)
-			oneDrop = 1;
-		if(pID == 1 && homeSide == 2)
-			oneDrop = 2;
+		if(attackTID == 0 && homeSide == 1)
+			attackDirection = 2;
+		if(attackTID == 0 && homeSide == 2)
+			attackDirection = 1;
+		if(attackTID == 1 && homeSide == 1)
+			attackDirection = 1;
+		if(attackTID == 1 && homeSide == 2)
+			attackDirection = 2;
 
 		for(byte p = 0; p < 10; p++)
 		{
-			if(oneDrop == 1)
+			if(attackDirection == 1)
 			{
-				if(playerTransform[tID, p].position.y > freekickCoords.y)
-					freekickCoords = playerTransform[tID, p].position;
+				if(playerTransform[defendTID, p].position.y > freekickCoords.y)
+					freekickCoords = playerTransform[defendTID, p].position;
 			}
 			else
 			{
-				if(playerTransform[tID, p].position.y < freekickCoords[1])
-					freekickCoords = playerTransform[tID, p].position;
+				if(playerTransform[defendTID, p].position.y < freekickCoords[1])
+					freekickCoords = playerTransform[defendTID, p].position;
 			}
 		}
 		
-		if(ppID > -1)
+		if(passerPID > -1)
 		{
-			if(oneDrop == 1)
+			if(attackDirection == 1)
 			{
-				if(playerTransform[pID, ppID].position.y > freekickCoords.y)
-					freekickCoords = playerTransform[pID, ppID].position;
+				if(playerTransform[attackTID, passerPID].position.y > freekickCoords.y)
+					freekickCoords = playerTransform[attackTID, passerPID].position;
 			}
 			else
 			{
-				if(playerTransform[pID, ppID].position.y < freekickCoords.y)
-					freekickCoords = playerTransform[pID, ppID].position;
+				if(playerTransform[attackTID, passerPID].position.y < freekickCoords.y)
+					freekickCoords = playerTransform[attackTID, passerPID].position;
 			}
 		}
 		
 		for(int p = 0; p < 10; p++)
 		{
-			if(p == ppID)
+			if(p == passerPID)
 				continue;
 			
-			if(oneDrop == 1)
+			if(attackDirection == 1)
 			{
-				if(playerTransform[pID, p].position.y > freekickCoords.y)
+				if(playerTransform[attackTID, p].position.y > freekickCoords.y)
 				{
-					playerScripts[pID, p].offside = true;
+					playerScripts[attackTID, p].offside = true;
 					offside = true;
 				}
 			}
 			else
 			{
-				if(playerTransform[pID, p].position.y < freekickCoords.y)
+				if(playerTransform[attackTID, p].position.y < freekickCoords.y)
 				{
-					playerScripts[pID, p].offside = true;
+					playerScripts[attackTID, p].offside = true;
 					offside = true;
 				}
 			}
 		}
 		
 		if(offside)
-			RefFlagging(pID, 1);
+			RefFlagging(attackTID, 1);
 		else
 			RefFlagging(-1, 0);
 	}
@@ -2391,9 +2391,9 @@ public class GameController : MonoBehaviour
 	/// <param name="to">To.</param>
 	private float GetAngle(Vector2 from, Vector2 to)
 	{
-		Vector2 v3 = to - from;
+		Vector2 v = to - from;
 		
-		float angle = Mathf.Atan2(v3.x,v3.y)*Mathf.Rad2Deg - 90;
+		float angle = Mathf.Atan2(v.x,v.y)*Mathf.Rad2Deg - 90;
 		
 		if (angle < 0) 
 			angle += 360;
