@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static TestHost;
 
-// The rules the jobs rest on: table order, offsides, restarts, the penalty shoot-out.
+// The rules the game rests on: table order, offsides, restarts, the penalty shoot-out.
 [Collection("Game")]
 public class RuleTests
 {

@@ -3,14 +3,14 @@ using UnityEngine;
 using Xunit;
 using static TestHost;
 
-// One test per job of PLAN.md, played through the host the way a player would.
+// One test for each thing the game offers, played through the host the way a player would.
 [Collection("Game")]
-public class JobTests
+public class PlayTests
 {
 	static List<Nation> Nations { get { return WorldCupManager._nations; } }
 
 	[Fact]
-	public void Job01_LobbyStarts_MainMenuShows_SettingsLoadFromPlayerPrefs()
+	public void LobbyStarts_MainMenuShows_SettingsLoadFromPlayerPrefs()
 	{
 		Setup();
 		Frames(1);
@@ -40,7 +40,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job02_Options_LengthOffsidesSounds_SavedAndBackOnNextStart()
+	public void Options_LengthOffsidesSounds_SavedAndBackOnNextStart()
 	{
 		Setup();
 		Menu("MenuMainButton Options");
@@ -74,7 +74,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job03_QuickMatchSetup_TeamsTacticsDifficulty_StartLoadsGame()
+	public void QuickMatchSetup_TeamsTacticsDifficulty_StartLoadsGame()
 	{
 		Setup();
 		Menu("MenuMainButton QuickMatch");
@@ -146,7 +146,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job04_Match_IntroKickoffClockHalfAndFullTime_BackToLobby()
+	public void Match_IntroKickoffClockHalfAndFullTime_BackToLobby()
 	{
 		Setup();
 		PlayerPrefs.SetInt("matchLength", 0);
@@ -204,7 +204,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job05_Keyboard_MoveSwitchShootScore_AndTouchPadOnPhone()
+	public void Keyboard_MoveSwitchShootScore_AndTouchPadOnPhone()
 	{
 		Setup();
 		GameController gc = StartQuickMatch();
@@ -286,7 +286,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job06_PauseMenu_ZoomSoundsLockPad_QuitCountsAsLost()
+	public void PauseMenu_ZoomSoundsLockPad_QuitCountsAsLost()
 	{
 		Setup();
 		GameController gc = StartQuickMatch();
@@ -339,7 +339,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job07_WorldCupNew_OnlyCupTeams_LockedShowLockText_GroupsDrawnAndBrowsed()
+	public void WorldCupNew_OnlyCupTeams_LockedShowLockText_GroupsDrawnAndBrowsed()
 	{
 		Setup();
 		Menu("MenuMainButton WorldCup");
@@ -406,7 +406,7 @@ public class JobTests
 
 
 	[Fact]
-	public void Job08_WorldCupPlayedThrough_GroupsPlayoffsComputedRounds_SavedAndContinued()
+	public void WorldCupPlayedThrough_GroupsPlayoffsComputedRounds_SavedAndContinued()
 	{
 		Setup();
 		Menu("MenuMainButton WorldCup");
@@ -479,7 +479,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job09_LeagueNew_AnyNation_FourDivisionsTablesAndFixtures()
+	public void LeagueNew_AnyNation_FourDivisionsTablesAndFixtures()
 	{
 		Setup();
 		Menu("MenuMainButton League");
@@ -537,7 +537,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job10_LeaguePlayedThrough_RoundsPointsNewSeason_SavedAndContinued()
+	public void LeaguePlayedThrough_RoundsPointsNewSeason_SavedAndContinued()
 	{
 		Setup();
 		Menu("MenuMainButton League");
@@ -594,7 +594,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_StarLevelsUnlock_GoalWinRoundOf16QuarterFinal_Saved()
+	public void StarLevelsUnlock_GoalWinRoundOf16QuarterFinal_Saved()
 	{
 		Setup();
 		Menu("MenuMainButton WorldCup");
@@ -665,7 +665,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job12_Sound_EffectsPlayed_SilentWhenSoundsOff()
+	public void Sound_EffectsPlayed_SilentWhenSoundsOff()
 	{
 		Setup();
 		List<string> played = PlayKickoffHornGoal();
@@ -681,7 +681,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job13_Camera_FollowsBallWithinPitch_AtSavedZoom()
+	public void Camera_FollowsBallWithinPitch_AtSavedZoom()
 	{
 		Setup();
 		PlayerPrefs.SetFloat("cameraSize", 9);
@@ -705,7 +705,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job14_Links_FacebookAndStoresOpenTheirURLs_NoStoreLinksOnPhones()
+	public void Links_FacebookAndStoresOpenTheirURLs_NoStoreLinksOnPhones()
 	{
 		Setup();
 		Do("click MenuMainButton Facebook", "click MenuMainButton Android", "click MenuMainButton IPhone");
