@@ -283,6 +283,23 @@ public class PlayTests
 		Assert.True(pad.GetButton(0));
 		Do("frames 1");
 		Assert.False(pad.GetButton(0));
+		// a quick tap on A counts in the frame it begins
+		Do("touch " + (Screen.width - 100) + " 280 Began", "frames 1");
+		Assert.True(pad.GetButton(0));
+
+		// rolling right, just above or just below 0 degrees, the ball spins the same way
+		int[] spin = new int[2];
+		for (int i = 0; i < 2; i++)
+		{
+			gc.ballTransform.position = new Vector3(-4.5f, 0, 0);
+			gc.ballScript.angle = i == 0 ? 10 : 350;
+			gc.ballScript.speed = 0.1f;
+			Frames(1);
+			int before = int.Parse(SpriteOf(Child("Ball_(Clone)", "Sprites", "ball")).Split('_')[1]);
+			Frames(1);
+			spin[i] = (int.Parse(SpriteOf(Child("Ball_(Clone)", "Sprites", "ball")).Split('_')[1]) - before + 7) % 7;
+		}
+		Assert.Equal(spin[0], spin[1]);
 	}
 
 	[Fact]

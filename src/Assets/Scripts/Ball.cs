@@ -87,7 +87,7 @@ public class Ball : MonoBehaviour
             isHorizontal = true;
         }
 
-        if (angle < 45f)
+        if ((angle < 45f) || (angle > 315f))
         {
             isForwardRotation = false;
         }

@@ -58,7 +58,7 @@ public class Joystick : MonoBehaviour {
 					joystickCenter = new Vector2 (Vars.joystickCenterX, Vars.joystickCenterY);
 				}
 
-				if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary) {
+				if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary) {
 					// Check if touch is in valid movement region
 					if (Vector2.Distance (touch.position, GetJoystickCenter ()) < ConvertPercent (touchArea)) {
 						found = true;
